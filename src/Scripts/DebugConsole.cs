@@ -44,9 +44,7 @@ public class DebugConsole : MonoBehaviour {
 			
 			if (Commands[0] == "money" && IntValue != 0)
 			{
-				int moneyCure = PlayerPrefs.GetInt("PlayerMoney");
-				
-				PlayerPrefs.SetInt("PlayerMoney", moneyCure + IntValue);
+				Soomla.Store.StoreInventory.GiveItem("currency_coins", IntValue);
 				
 				if (inputField != null)
 					inputField.text = "complete";

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Soomla.Store.Example;
 
 public class training_animationScript : MonoBehaviour {
 

@@ -31,6 +31,7 @@ public class GameController : MonoBehaviour {
 	private int BaseHealth;
 	public int startFlowerOfDeathCount;
 	private float StartFindTime=0;
+	public GoogleAnalyticsV3 GoogleAnalytics;
 
 	// Use this for initialization
 	void Awake () {
@@ -196,5 +197,6 @@ public class GameController : MonoBehaviour {
 	}
 	public void SendAnalytics(string Name, int StarsNm, float InGameTime)
 	{
+		if (Application.platform == RuntimePlatform.Android && GoogleAnalytics != null) GoogleAnalytics.LogEvent("Level " + Application.loadedLevel.ToString(), Name, "Stars " + StarsNm.ToString(), (long)InGameTime);
 	}
 }
