@@ -16,13 +16,19 @@ namespace UnityEngine
         static readonly List<(MonoBehaviour owner, IEnumerator routine, float until, int frame)> routines = new List<(MonoBehaviour, IEnumerator, float, int)>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
-        // A new scene: no objects, time at 0, empty PlayerPrefs and input, nothing asked of the application.
-        public static void Reset(int seed = 1)
+        // The next scene: the objects of this one are gone; time, PlayerPrefs and the rest go on.
+        public static void Clear()
         {
             GameObject.scene.Clear();
             destroys.Clear();
             routines.Clear();
             Physics.touching.Clear();
+        }
+
+        // A new run: no objects, time at 0, empty PlayerPrefs and input, nothing asked of the application.
+        public static void Reset(int seed = 1)
+        {
+            Clear();
             PlayerPrefs.values.Clear();
             Time.time = 0;
             Time.timeScale = 1;
