@@ -164,9 +164,12 @@ public class Level
         Controller.Platform = Platform;
         Controller.PlatformMinMax = new Vector2(-4, 4);
         Controller.BallsReloadTime = 10;
+        var analytics = Make("GAv3", null, typeof(GoogleAnalyticsV3)).GetComponent<GoogleAnalyticsV3>();
+        Controller.GoogleAnalytics = analytics;
 
         Canvas = Make("Canvas", null, typeof(RectTransform), typeof(DisableCanvasElements));
         CanvasElements = Canvas.GetComponent<DisableCanvasElements>();
+        CanvasElements.GoogleAnalytics = analytics;
         PlayPanel = Make("PlayPanel", Canvas, typeof(RectTransform), typeof(ButtonScript), typeof(Animator));
         PlayButton = Button("PlayButton", PlayPanel);
         PlayButton.AddComponent<ButtonScript>();
