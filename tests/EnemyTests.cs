@@ -112,4 +112,44 @@ public class EnemyTests : SceneTest
         Engine.Run(2);
         Assert.True(GameController.isDefeat);
     }
+
+    [Fact]
+    public void TheQuakeStunsTheKnightAndElevenFlowersAreDefeat()
+    {
+        var level = new Level();
+        level.Controller.startFlowerOfDeathCount = 10;
+        var quake = Make("Quake", new Vector3(0, 0, -8), typeof(GolemQuake), typeof(BoxCollider)).GetComponent<GolemQuake>();
+        quake.GetComponent<BoxCollider>().isTrigger = true;
+        quake.QuakeEffect = Level.Make("QuakeEffect", quake.gameObject, typeof(ParticleSystem));
+        quake.StunPlayerTime = 2;
+        quake.LifeTime = 5;
+        Application.platform = RuntimePlatform.WindowsEditor;
+        Input.keys.Add(KeyCode.RightArrow);
+        Engine.Run(1);
+        Assert.Equal(level.Platform.transform, quake.transform.parent);
+        Assert.True(level.Player.StunEffect.activeSelf);
+        Assert.InRange(level.Platform.transform.position.x, -0.1f, 0.1f);
+        Engine.Run(1.5f);
+        Assert.False(level.Player.StunEffect.activeSelf);
+        Assert.True(level.Platform.transform.position.x > 1);
+
+        var pot = Make("FlowerPot", new Vector3(-3, 0, 0));
+        var flower = Level.Make("Flower", pot, typeof(FlowerOfDeath), typeof(Rigidbody), typeof(BoxCollider), typeof(Renderer)).GetComponent<FlowerOfDeath>();
+        flower.Sprout = Level.Make("Sprout", flower.gameObject);
+        flower.Leafs = Level.Make("Leafs", flower.gameObject);
+        flower.DebrisEffect = Prefab("Debris");
+        flower.FlowerOfDeathPrefab = Prefab("NewFlower");
+        Make("Ground", new Vector3(-3, -0.6f, 1), typeof(BoxCollider));
+        var poison = Make("Poison", typeof(Renderer), typeof(PoisonScreenEffect)).GetComponent<Renderer>();
+        Engine.Run(1);
+        Assert.True(pot == null);
+        Assert.True(flower.Sprout.activeSelf);
+        Assert.Null(flower.GetComponent<Rigidbody>());
+        Assert.False(GameController.isDefeat);
+        Assert.Equal(1, poison.material.color.a, 3);
+        Engine.Run(25);
+        Assert.NotNull(GameObject.Find("NewFlower(Clone)"));
+        Assert.Equal(11, GameController.FlowerOfDeathCount);
+        Assert.True(GameController.isDefeat);
+    }
 }
