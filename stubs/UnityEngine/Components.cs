@@ -13,7 +13,6 @@ namespace UnityEngine
         public void SetTextureOffset(string name, Vector2 offset) => offsets[name] = offset;
         public void SetTextureScale(string name, Vector2 scale) => scales[name] = scale;
         public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out var v) ? v : Vector2.zero;
-        public Vector2 GetTextureScale(string name) => scales.TryGetValue(name, out var v) ? v : new Vector2(1, 1);
     }
 
     public class Renderer : Component
@@ -45,8 +44,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public float startLifetime = 5;
-        public bool isPlaying;
-        public void Play() => isPlaying = true;
+        public void Play() { }
     }
 
     public class Animator : Behaviour
@@ -56,7 +54,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && (bool)v;
         public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) ? (int)v : 0;
     }
 
     public class AudioSource : Behaviour

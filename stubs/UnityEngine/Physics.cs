@@ -78,13 +78,13 @@ namespace UnityEngine
         // Moves the bodies, then sends OnTriggerEnter or OnCollisionEnter to both sides of each pair that has just met.
         internal static void Step()
         {
-            var colliders = Colliders();
-            foreach (var body in colliders.Select(c => c.GetComponent<Rigidbody>()).Where(b => b != null).Distinct())
+            foreach (var body in GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
             {
                 if (body.isKinematic) { body.velocity = Vector3.zero; continue; }
                 body.velocity *= Math.Max(0, 1 - body.drag * Time.fixedDeltaTime);
                 body.transform.position += body.velocity * Time.fixedDeltaTime;
             }
+            var colliders = Colliders();
             var now = new HashSet<(Collider, Collider)>();
             var met = new List<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)

@@ -11,7 +11,7 @@ namespace UnityEngine
     }
 
     public enum KeyCode { LeftArrow, RightArrow, Escape }
-    public enum TouchPhase { Began, Moved, Ended }
+    public enum TouchPhase { Began, Ended }
 
     public struct Touch
     {

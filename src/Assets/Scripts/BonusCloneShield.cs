@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class BonusCloneShield : MonoBehaviour {
 
-	public float FanAngle = 0.3f;
+	public float FanWidth = 0.3f;
 
 	public void CloneBall(int count) {
 		GameObject ball = GameObject.FindGameObjectWithTag("Ball");
@@ -13,7 +13,7 @@ public class BonusCloneShield : MonoBehaviour {
 				GameObject clone = Instantiate(ball, ball.transform.position, Quaternion.identity) as GameObject;
 				Rigidbody rigidbody = clone.GetComponent<Rigidbody>();
 				rigidbody.isKinematic = false;
-				Vector3 direction = Vector3.forward + Vector3.right * FanAngle * (i - (count - 1) * 0.5f);
+				Vector3 direction = Vector3.forward + Vector3.right * FanWidth * (i - (count - 1) * 0.5f);
 				rigidbody.AddForce(direction * force, ForceMode.Impulse);
 			}
 		}
