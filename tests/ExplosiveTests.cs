@@ -40,7 +40,9 @@ public class ExplosiveTests : SceneTest
         var border = Target("Fence", new Vector3(-2, 0, 0), "Border");
         var far = Target("Skeleton", new Vector3(5, 0, 0));
         var tnt = Tnt(new Vector3(0, 0, 2.5f));
+        Make("Platform", new Vector3(0, 0, -3), typeof(BoxCollider)).tag = "Player";
         Engine.Run(1.2f);
+        Assert.False(GameController.isDefeat);
         Assert.Equal(1, mine.Health);
         enemy.transform.position = new Vector3(0.8f, 0, 0);
         Engine.Run(0.1f);
@@ -49,10 +51,8 @@ public class ExplosiveTests : SceneTest
         Assert.Equal(5, border.Health);
         Assert.Equal(10, far.Health);
         Assert.True(tnt.SetFire);
-        Assert.False(GameController.isDefeat);
+        Assert.True(GameController.isDefeat);
 
-        var player = Make("Platform", new Vector3(5.5f, 0, 2.5f), typeof(BoxCollider));
-        player.tag = "Player";
         var second = Tnt(new Vector3(2.5f, 0, 2.5f));
         Engine.Run(3.1f);
         Assert.True(tnt == null);
@@ -61,7 +61,6 @@ public class ExplosiveTests : SceneTest
         Assert.NotNull(second);
         Engine.Run(3);
         Assert.True(second == null);
-        Assert.True(GameController.isDefeat);
     }
 
     [Fact]
