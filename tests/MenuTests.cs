@@ -149,5 +149,12 @@ public class MenuTests : SceneTest
         Assert.Equal("not valid", Console("jump 2"));
         Assert.Equal("not valid", Console("money 0"));
         Assert.Equal(500, Soomla.Store.StoreInventory.GetItemBalance("currency_coins"));
+
+        Application.platform = RuntimePlatform.Android;
+        GameObject.Find("Console").GetComponent<DebugConsole>().ViewKeyBoard(false);
+        TouchScreenKeyboard.opened.text = "money 100";
+        Engine.Frame();
+        GameObject.Find("Console").GetComponent<DebugConsole>().ReadConsole(0);
+        Assert.Equal(600, Soomla.Store.StoreInventory.GetItemBalance("currency_coins"));
     }
 }

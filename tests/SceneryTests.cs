@@ -36,6 +36,9 @@ public class SceneryTests : SceneTest
         Engine.Run(0.2f);
         Assert.True(line == null);
         var trail = GameObject.Find("Scratch(Clone)(Clone)").GetComponent<LineRenderer>();
+        Assert.Equal(line.positionCount, trail.positionCount);
+        Assert.Equal(line.GetPosition(1), trail.GetPosition(1));
+        Assert.Equal(-0.4f, trail.GetPosition(1).y);
         ball.GetComponent<Rigidbody>().velocity = new Vector3(1, 0, 0);
         Engine.Run(1);
         Assert.False(ball.GetComponent<AudioSource>().isPlaying);

@@ -23,7 +23,7 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        readonly List<Vector3> positions = new List<Vector3> { Vector3.zero, Vector3.zero };
+        internal List<Vector3> positions = new List<Vector3> { Vector3.zero, Vector3.zero };
         public Color startColor = Color.white, endColor = Color.white;
         public int positionCount => positions.Count;
         public void SetVertexCount(int count)

@@ -159,6 +159,7 @@ namespace UnityEngine
             foreach (var pair in map.Where(p => p.Key is Component))
                 foreach (var f in pair.Key.GetType().GetFields())
                     f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
+            foreach (var line in map.Keys.OfType<LineRenderer>()) ((LineRenderer)map[line]).positions = new List<Vector3>(line.positions);
             copy.name = original.name + "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;

@@ -101,11 +101,13 @@ namespace UnityEngine
 
     public enum TouchScreenKeyboardType { Default }
 
+    // The host types on the keyboard last opened (opened) and sets done, as a user does on the device.
     public class TouchScreenKeyboard
     {
         public string text;
         public bool done;
-        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type) => new TouchScreenKeyboard { text = text };
+        public static TouchScreenKeyboard opened;
+        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type) => opened = new TouchScreenKeyboard { text = text };
     }
 
     // Unity's bounds: an int max is exclusive, a float max inclusive.
