@@ -148,7 +148,7 @@ public class Level
         Lattice.tag = "Finish";
 
         EndTrigger = Make("EndTrigger", null, new Vector3(0, 0, -20), typeof(EndGameTrigger), typeof(BoxCollider), typeof(AudioSource));
-        EndTrigger.transform.localScale = Vector3.one * 20;
+        EndTrigger.transform.localScale = new Vector3(20, 20, 1);
         EndTrigger.GetComponent<BoxCollider>().isTrigger = true;
         var end = EndTrigger.GetComponent<EndGameTrigger>();
         end.FinalPLatformPosition = Make("FinalPlatformPosition", null, new Vector3(0, 0, 30)).transform;

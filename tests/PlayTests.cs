@@ -39,7 +39,7 @@ public class PlayTests : SceneTest
         Assert.True(playPanel.GetBool("isHidden"));
         for (int life = 1; life >= 0; life--)
         {
-            ball.transform.position = new Vector3(0, 0, -9.5f);
+            ball.transform.position = new Vector3(8 * life - 4, 0, -15);
             ball.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, -10);
             Engine.Run(0.5f);
             Assert.Equal(life, GameController.PlayerHealth);
@@ -91,7 +91,7 @@ public class PlayTests : SceneTest
         Input.mouseButton = true;
         for (int i = 0; i < 20; i++)
         {
-            Input.mousePosition = Level.ScreenPoint(level.Platform.transform.position + new Vector3(0.5f, 0, 0));
+            Input.mousePosition = Level.ScreenPoint(level.Platform.transform.position + new Vector3(0.5f, 0, -0.4f));
             Engine.Frame();
         }
         Assert.True(level.Platform.transform.position.x > x + 1);

@@ -50,11 +50,12 @@ public class StoreTests : SceneTest
     }
 
     [Fact]
-    public void ThePotOfGoldPullsTheCoinsOnTheField()
+    public void ThePotOfGoldAtTheLevelsEndPullsInTheCoinsOnTheField()
     {
+        StoreInventory.GiveItem("Pot_of_gold_coins", 1);
         var level = new Level();
-        Object.Instantiate(level.PotOfGoldPrefab, Vector3.zero, Quaternion.identity);
-        var coin = (GameObject)Object.Instantiate(level.CoinsPrefab, new Vector3(3, 0, 0), Quaternion.identity);
+        Engine.Frame();
+        var coin = (GameObject)Object.Instantiate(level.CoinsPrefab, new Vector3(3, 0, -12), Quaternion.identity);
         Engine.Run(1.5f);
         Assert.InRange(coin.transform.position.x, 1, 2.9f);
         Engine.Run(2);
