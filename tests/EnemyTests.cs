@@ -81,7 +81,7 @@ public class EnemyTests : SceneTest
     public void EnemiesSpawnWalkAndReachTheKnightOrTheEnd()
     {
         var level = new Level();
-        var npc = Enemy("Skeleton", Vector3.zero);
+        var npc = Enemy("Skeleton", Vector3.zero, 1);
         var steps = Level.Make("Steps", npc, typeof(AudioSource), typeof(SkeletonStepsSound));
         steps.GetComponent<SkeletonStepsSound>().PitchFactor = 1.2f;
         var generator = Make("Generator", typeof(NPC_Generator)).GetComponent<NPC_Generator>();
