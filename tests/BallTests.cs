@@ -11,14 +11,14 @@ public class BallTests : SceneTest
         var ball = GameObject.FindGameObjectWithTag("Ball").GetComponent<BallScript>();
         var button = GameObject.Find("BallsButton").GetComponent<Button>();
         var dial = GameObject.Find("BallsDialImage").GetComponent<Image>();
-        float[] speeds = { 10, 5, 5, 5, 6, 15 };
+        float[] speeds = { 10, 5, 10, 10, 6, 15 };
         for (int type = 1; type <= 5; type += type == 2 ? 2 : 1)
         {
             level.Controller.ChangeBallType(type);
             Engine.Run(0.1f);
             Assert.True(ball.BallTypes[type].activeSelf);
             Assert.False(ball.BallTypes[0].activeSelf);
-            Assert.Equal(2, ball.Damage);
+            Assert.Equal(type == 1 ? 2 : 1, ball.Damage);
             Assert.Equal(speeds[type], ball.NormalSpeed);
             Assert.Equal(type == 2, ball.GetComponent<BurningFireScript>().enabled);
         }

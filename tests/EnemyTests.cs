@@ -108,6 +108,7 @@ public class EnemyTests : SceneTest
 
         Engine.Run(5.5f);
         Assert.Equal(1, GameController.PlayerHealth);
+        Assert.True(level.Player.StunEffect.activeSelf);
         Assert.False(GameController.isDefeat);
         Engine.Run(2);
         Assert.True(GameController.isDefeat);

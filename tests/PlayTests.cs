@@ -28,6 +28,9 @@ public class PlayTests : SceneTest
         level.Blocks[2].GetComponent<ObjectHealthScript>().Health = 0;
         Engine.Run(2.5f);
         Assert.True(GameController.isVictory);
+        foreach (var coins in Tagged("Bonus")) Tap(coins.transform.position);
+        Engine.Run(1.5f);
+        Assert.False(GameController.isDefeat);
     }
 
     [Fact]

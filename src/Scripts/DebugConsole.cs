@@ -54,7 +54,7 @@ public class DebugConsole : MonoBehaviour {
 
 			else if(Commands[0] == "loadlevel")
 			{
-				if (IntValue >= 0)
+				if (IntValue >= 0 && int.TryParse(Commands[1], out IntValue))
 				{
 					Application.LoadLevel(IntValue);
 					NotValid = false;

@@ -124,7 +124,7 @@ public class BallScript : MonoBehaviour
 
         if (transform.parent == null)
         {
-            transform.rotation = new Quaternion(0, 0, 0, 0);
+            transform.rotation = Quaternion.identity;
         }
     }
 
@@ -288,6 +288,12 @@ public class BallScript : MonoBehaviour
         if (burn != null)
         {
             burn.enabled = false;
+        }
+        if (BallTypes.Length > 0 && !BallTypes[0].activeSelf)
+        { //back from another type
+            Damage = BaseDamage;
+            NormalSpeed = BaseNormalSpeed;
+            isChain = false;
         }
         for (var i = 0; i < BallTypes.Length; i++)
         {

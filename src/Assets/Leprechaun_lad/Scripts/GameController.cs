@@ -116,7 +116,7 @@ public class GameController : MonoBehaviour {
 			GameObject[] BonusesObj = GameObject.FindGameObjectsWithTag("Bonus");
 			if (RemoveLevel == true)
 			{
-				if (BonusesObj.Length == 0) isDefeat = true;
+				if (BonusesObj.Length == 0 && LevelStars == 0) isDefeat = true;
 			}
 		}
 		else RemoveLevel = false;

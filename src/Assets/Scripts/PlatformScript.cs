@@ -9,6 +9,7 @@ public class PlatformScript : MonoBehaviour
     public float PlatformSpeed = 0.2f;
     private float NormalPlatformSpeed;
     private float ResetSpeedTime;
+    private float ResetStunTime;
     private float LerpSpeed;
     private float LerpFactor;
     private Vector3 drunkenPosition;
@@ -63,6 +64,7 @@ public class PlatformScript : MonoBehaviour
         if(GameController.isDefeat || GameController.isVictory)
         {
             MovePlatform = false;
+            ResetStunTime = Time.time + 1;
         }
         if(Time.time > ResetSpeedTime && PlatformSpeed != NormalPlatformSpeed)
         {
@@ -259,7 +261,10 @@ public class PlatformScript : MonoBehaviour
             {
                 transform.Translate(LerpTranslate * Mathf.Abs(Input.acceleration.x) * 1.25f);
             }
-            MovePlatform = true;
+            if (Time.time >= ResetStunTime)
+            {
+                MovePlatform = true;
+            }
         }
         // "drunken" platform movement mode
         else if (MovePlatform)
@@ -314,6 +319,7 @@ public class PlatformScript : MonoBehaviour
             {
                 EnemyAlive.Health = 0;
                 MovePlatform = false;
+                ResetStunTime = Time.time + 1;
                 GameController.PlayerHealth--;
             }
         }
