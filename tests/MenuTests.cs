@@ -144,6 +144,7 @@ public class MenuTests : SceneTest
         Assert.Equal(2, PlayerPrefs.GetInt("LevelStars_2"));
         PlayerPrefs.SetInt("LevelStars_1", 3);
         PlayerPrefs.SetInt("LevelStars_3", 3);
+        Assert.Equal("not valid", Console("levelstars all"));
         Assert.Equal("Cleared stars after", Console("levelstars 0"));
         Assert.Equal(new[] { 3, 0, 0 }, new[] { 1, 2, 3 }.Select(i => PlayerPrefs.GetInt("LevelStars_" + i)));
         Assert.Equal("not valid", Console("jump 2"));

@@ -73,7 +73,7 @@ public class DebugConsole : MonoBehaviour {
 				}
 			}
 			
-			else if (Commands[0] == "levelstars" && IntValue >= 0)
+			else if (Commands[0] == "levelstars" && IntValue >= 0 && int.TryParse(Commands[1], out IntValue))
 			{
 				if (IntValue <= 3 && IntValue != 0)
 				{
