@@ -39,7 +39,7 @@ public class CutSceneCrushes : MonoBehaviour {
 			int i = 1;
 			foreach (Transform t in LogoParent.transform) {
 				Rigidbody rigidbody = t.gameObject.AddComponent<Rigidbody>();
-				rigidbody.mass = (float)i; i++;
+				rigidbody.mass = i; i++;
 				t.gameObject.AddComponent<BoxCollider>();
 				rigidbody.drag = 6;
 				rigidbody.AddForce(Vector3.right*Random.Range(30f,36f), ForceMode.Impulse);

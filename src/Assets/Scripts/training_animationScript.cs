@@ -26,14 +26,14 @@ public class training_animationScript : MonoBehaviour {
 	
 	void Start () {
 		if (finalStage) {
-			SkipTutorialButton = GameObject.Find("SkipPanel") as GameObject;
+			SkipTutorialButton = GameObject.Find("SkipPanel");
 		}
 		ChangePositionTime = Time.time + 999;
 		
 		if (PlayerPrefs.GetInt("Input") == ifInputState || ifInputState == 0) {
 		
 			if (CursorButton != null) {
-				Canvas = (Transform)CursorButton.transform.parent;
+				Canvas = CursorButton.transform.parent;
 			}
 			
 			if (Player != null) {

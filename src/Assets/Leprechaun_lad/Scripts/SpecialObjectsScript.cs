@@ -30,7 +30,7 @@ public class SpecialObjectsScript : MonoBehaviour {
 		}
 		int WallMoney = Soomla.Store.StoreInventory.GetItemBalance("currency_coins");
 		Button bt = gameObject.GetComponent<Button>();
-		if (bt!=null && (float)WallMoney < MoneyLimit)
+		if (bt!=null && WallMoney < MoneyLimit)
 		{
 			bt.interactable = false;
 		}
