@@ -30,12 +30,12 @@ public class DebugConsole : MonoBehaviour {
 		}
 	}
 	
-	void ConsoleCommant(string String)
+	void ConsoleCommant(string commandLine)
 	{
 		InputField inputField = console.GetComponent<InputField>();
 		
 		bool NotValid = true;
-		string[] Commands = String.Split(' ');
+		string[] Commands = commandLine.Split(' ');
 		
 		if (Commands.Length == 2)
 		{

@@ -130,12 +130,12 @@ public class BallScript : MonoBehaviour
 
     private void FixedUpdate()
     {
-        float tolElapsedFloat = 0.04f;
+        float zTolerance = 0.04f;
         if (NormalSpeed != BaseNormalSpeed)
         {
-            tolElapsedFloat = 0.02f;
+            zTolerance = 0.02f;
         }
-        if (Mathf.Abs(OldZ - transform.position.z) < tolElapsedFloat)
+        if (Mathf.Abs(OldZ - transform.position.z) < zTolerance)
         {
             PingPongRepeat++;
         }

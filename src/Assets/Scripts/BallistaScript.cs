@@ -37,11 +37,11 @@ public class BallistaScript : MonoBehaviour {
             var rt = LifeBarFull.GetComponent<RectTransform>();
             if (rt != null && rtempty != null)
             {
-                var div = rt.sizeDelta;
-                div.y = Mathf.Abs((Time.time - EndTime) / LifeTime * rtempty.sizeDelta.y);
-                rt.sizeDelta = div;
+                var size = rt.sizeDelta;
+                size.y = Mathf.Abs((Time.time - EndTime) / LifeTime * rtempty.sizeDelta.y);
+                rt.sizeDelta = size;
                 Vector3 position = rtempty.localPosition;
-                position.y = rtempty.sizeDelta.y - div.y;
+                position.y = rtempty.sizeDelta.y - size.y;
                 position.y = position.y * -0.5f;
                 rt.localPosition = position;
             }

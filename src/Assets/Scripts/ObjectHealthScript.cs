@@ -50,15 +50,15 @@ public class ObjectHealthScript : MonoBehaviour {
 		
 			if (!animated) {			
 				// simple object destroyed
-				GameObject nextLevel = Instantiate(ReplacingObject, transform.position, transform.rotation) as GameObject;
+				GameObject replacement = Instantiate(ReplacingObject, transform.position, transform.rotation) as GameObject;
 				if (AdditionalReplacingObject != null) {
 					Instantiate(AdditionalReplacingObject, transform.position, transform.rotation);
 				}
 				
 				if (DestroyAfterReplacing) {
-					Destroy(nextLevel, DestroyTime);
+					Destroy(replacement, DestroyTime);
 				} else {
-					ObjectHealthScript ohs = nextLevel.GetComponent<ObjectHealthScript>();
+					ObjectHealthScript ohs = replacement.GetComponent<ObjectHealthScript>();
 					if (ohs != null) {
 						ohs.BonusObjects = BonusObjects;
 					}

@@ -14,15 +14,15 @@ public class Achievements_script : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		achivVoid();
+		CheckAchievements();
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		if (Medals.Length==0) achivVoid();
+		if (Medals.Length==0) CheckAchievements();
 	}
 
-	void achivVoid()
+	void CheckAchievements()
 	{
 		AchState = PlayerPrefs.GetInt(AchievementPlayerPref);
 		if (Medals.Length>0) AchivText.text = AchState.ToString()+"/"+AchMaxCount[0].ToString()+" +"+MoneyBonus[0].ToString();
